@@ -352,15 +352,13 @@ public class MenuController : MonoBehaviour {
 	/// Updates the buttons sound.
 	/// </summary>
 	public void UpdateButtonsSound() {
-		// The sprites are swapped: the muted state shows imageSoundOn and the other state
-		// imageSoundOff.
 		if (AudioController.IsMuteMusic()) {
 			foreach (Button button in buttonsSound) {
-				button.image.sprite = imageSoundOn;
+				button.image.sprite = imageSoundOff;
 			}
 		} else {
 			foreach (Button button in buttonsSound) {
-				button.image.sprite = imageSoundOff;
+				button.image.sprite = imageSoundOn;
 			}
 		}
 		
