@@ -125,7 +125,7 @@ public class Scene {
 			GameObject foe = Part("foe" + (i + 1), null, 0, 0, 0, GROUND);
 			foe.prefab = true;
 			Enemy enemy = game.enemyPrefabs[i] = foe.AddComponent<Enemy>();
-			enemy.leftMarginPercent = 0.4f;
+			enemy.leftMarginPercent = 0.5f;
 			enemy.body = Part("body", foe, 1, 1.2f + 0.4f * i, 0, 0);
 			enemy.particleEmitter = Part("particles", foe, 0, 0, 0, 1).AddComponent<ParticleSystem>();
 			// The blade meets the tall collider before its fall ends; the killer reaches further left.
