@@ -470,7 +470,11 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
-					if (a.transform.root != b.transform.root && a.bounds.Intersects(b.bounds) && now.Add((a, b)) && !touching.Contains((a, b))) {
+					if (a.transform.root == b.transform.root || !a.bounds.Intersects(b.bounds)) {
+						continue;
+					}
+					now.Add((a, b));
+					if (!touching.Contains((a, b))) {
 						foreach (MonoBehaviour behaviour in a.GetComponents<MonoBehaviour>()) {
 							behaviour.Send("OnTriggerEnter2D", b);
 						}

@@ -76,6 +76,9 @@ public class GameTests {
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.name == "grave(Clone)").ToArray();
 	}
 
+	/// <summary>
+	/// Start: the logo enters, then the header and tap text; music, analytics and sign-in.
+	/// </summary>
 	[Fact]
 	public void StartShowsTheLogoThenTheHeaderAndPlaysTheMusic () {
 		Assert.True(scene.menu.mainMenuLogo.activeInHierarchy);
@@ -87,12 +90,18 @@ public class GameTests {
 		Assert.Contains("ranking: signed in", output.ToString());
 	}
 
+	/// <summary>
+	/// A line that is no command gets the usage, not a crash.
+	/// </summary>
 	[Fact]
 	public void AnUnknownCommandIsAnsweredWithTheUsage () {
 		Assert.StartsWith("usage:", scene.Command("jump 3"));
 		Assert.StartsWith("usage:", scene.Command("wait soon"));
 	}
 
+	/// <summary>
+	/// Play: the tutorial shows on the first start only.
+	/// </summary>
 	[Fact]
 	public void TapShowsTheTutorialTheFirstTimeOnly () {
 		Run("wait 1", "tap", "wait 1");
@@ -107,6 +116,9 @@ public class GameTests {
 		Assert.True(scene.game.gameObject.activeInHierarchy);
 	}
 
+	/// <summary>
+	/// A round: both walk in; holding grows the axe and halo up to the cap; releasing drops it.
+	/// </summary>
 	[Fact]
 	public void HoldingGrowsTheAxeAndHaloUpToTheCapAndReleasingDropsIt () {
 		Play();
@@ -125,6 +137,9 @@ public class GameTests {
 		Assert.Equal(foeX, scene.Foe().transform.position.x);
 	}
 
+	/// <summary>
+	/// A hit: the foe dies, the score rises, the hero walks past the grave, a new foe comes.
+	/// </summary>
 	[Fact]
 	public void AHitKillsTheFoeScoresAndTheHeroWalksOnToANewFoe () {
 		Play();
@@ -140,6 +155,9 @@ public class GameTests {
 		Assert.Equal("2", scene.game.scoreText.text);
 	}
 
+	/// <summary>
+	/// A miss, short or long: the foe kills the hero and the game ends.
+	/// </summary>
 	[Theory]
 	[InlineData("hold 0")]
 	[InlineData("hold 10")]
@@ -153,6 +171,9 @@ public class GameTests {
 		Assert.True(scene.menu.replayPanel.activeInHierarchy);
 	}
 
+	/// <summary>
+	/// Game over: the score goes to the ranking and the replay screen shows it and the best.
+	/// </summary>
 	[Fact]
 	public void GameOverSendsTheScoreAndShowsItWithTheBest () {
 		AppData.record = 5;
@@ -164,6 +185,9 @@ public class GameTests {
 		Assert.Equal("BEST 5", scene.menu.replayHiScoreText.text);
 	}
 
+	/// <summary>
+	/// Replay: the old foe goes, the game starts over, every third replay shows an ad.
+	/// </summary>
 	[Fact]
 	public void ReplayStartsAgainAndEveryThirdShowsAnInterstitial () {
 		Lose();
@@ -180,6 +204,9 @@ public class GameTests {
 		Assert.Equal(4, output.ToString().Split("sound: mainMusic plays").Length - 1);
 	}
 
+	/// <summary>
+	/// Info: opens from the menu and the replay screen and returns there.
+	/// </summary>
 	[Fact]
 	public void InfoOpensFromTheMenuAndTheReplayScreenAndReturnsThere () {
 		Run("wait 1", "info");
@@ -196,6 +223,9 @@ public class GameTests {
 		Assert.False(scene.menu.replayPanel.activeInHierarchy);
 	}
 
+	/// <summary>
+	/// Ranking: the board shows the last score.
+	/// </summary>
 	[Fact]
 	public void RankingShowsTheBoardWithTheLastScore () {
 		Lose();
@@ -203,6 +233,9 @@ public class GameTests {
 		Assert.Contains(", yours 1", output.ToString());
 	}
 
+	/// <summary>
+	/// Sound: the button mutes every sound, also after a start, shows it, and unmutes.
+	/// </summary>
 	[Fact]
 	public void SoundButtonShowsTheStateAndMutesEverySoundAcrossAStart () {
 		Assert.Equal("soundOn", scene.menu.buttonsSound[1].image.sprite.name);
@@ -218,6 +251,9 @@ public class GameTests {
 		Assert.Contains("sound: axeGrow plays", output.ToString());
 	}
 
+	/// <summary>
+	/// Background: the sky drifts back and a tile that leaves on the left goes to the right end.
+	/// </summary>
 	[Fact]
 	public void BackgroundDriftsBackAndRecyclesTilesAsTheCameraMoves () {
 		SceneController background = UnityEngine.Object.FindObjectsOfType<SceneController>().Single();
@@ -232,6 +268,9 @@ public class GameTests {
 		Assert.Contains(first.GetComponent<SpriteRenderer>().sprite, background.spritesGround);
 	}
 
+	/// <summary>
+	/// The record keeps the last score apart, and the best only rises.
+	/// </summary>
 	[Fact]
 	public void RecordKeepsTheLastScoreApartAndTheBestOnlyRises () {
 		AppData.record = 3;
