@@ -53,7 +53,7 @@ public class GameTests {
 	/// </summary>
 	private void Hit () {
 		scene.game.TouchDown();
-		while (scene.Reach() < scene.Ahead()) {
+		for (int frame = 0; frame < 600 && scene.Reach() < scene.Ahead(); frame++) {
 			scene.Wait(Scene.FRAME);
 		}
 		scene.game.TouchUp();
@@ -260,7 +260,7 @@ public class GameTests {
 		GameObject first = background.grounds[0];
 		Assert.Contains(first.GetComponent<SpriteRenderer>().sprite, background.spritesGround);
 		Play();
-		while (Camera.main.transform.position.x < 10) {
+		for (int hit = 0; hit < 5 && Camera.main.transform.position.x < 10; hit++) {
 			Hit();
 		}
 		Assert.Equal(10 + 0.8f * Camera.main.transform.position.x, background.skys[1].transform.position.x, 2);
