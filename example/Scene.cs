@@ -260,7 +260,8 @@ public class Scene {
 	public string Shows () {
 		string panels = string.Join(" ", typeof(MenuController).GetFields().Where(field => field.GetValue(menu) is GameObject panel && panel.activeInHierarchy).Select(field => field.Name));
 		string replay = menu.replayContentPanel.activeInHierarchy ? " | replay " + menu.replayScoreText.text + ", " + menu.replayHiScoreText.text : "";
-		string foe = Foe() == null ? "-" : FormattableString.Invariant($"{Foe().transform.position.x:0.00} ({Ahead():0.00} ahead of the axe)");
+		Enemy enemy = Foe();
+		string foe = enemy == null ? "-" : FormattableString.Invariant($"{enemy.transform.position.x:0.00} ({Ahead():0.00} ahead of the axe)");
 		return FormattableString.Invariant($"[{panels}] score {game.scoreText.text}{replay} | sound {menu.buttonsSound[0].image.sprite.name} | camera {Camera.main.transform.position.x:0.00} hero {hero.transform.position.x:0.00} foe {foe} axe reach {Reach():0.00}");
 	}
 
