@@ -348,7 +348,7 @@ public class Character : MonoBehaviour {
 		this.animationDelegate = animationDelegate;
 
 		animation.Play("CharacterAxeUp");
-		float animationTime = animation.GetClip("CharacterAxeFall").length;
+		float animationTime = animation.GetClip("CharacterAxeUp").length;
 		Invoke("FinishAnimation", animationTime);
 	}
 

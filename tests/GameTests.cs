@@ -172,6 +172,19 @@ public class GameTests {
 	}
 
 	/// <summary>
+	/// The foe walks in only once the raise clip has ended, whatever its length beside the fall clip's.
+	/// </summary>
+	[Fact]
+	public void TheFoeWaitsForTheAxeToBeRaised () {
+		scene.hero.animation.GetClip("CharacterAxeUp").length = 2;
+		Play();
+		Run("hold 0", "wait 1.5");
+		Assert.DoesNotContain("sound: helpEffect plays", output.ToString());
+		Run("wait 1.5");
+		Assert.Contains("sound: helpEffect plays", output.ToString());
+	}
+
+	/// <summary>
 	/// Game over: the score goes to the ranking and the replay screen shows it and the best.
 	/// </summary>
 	[Fact]
