@@ -131,11 +131,11 @@ public class Character : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		/* Axe init */
-		float handleSizeY = stick.renderer.bounds.size.y;
+		float stickSizeY = stick.renderer.bounds.size.y;
 		// The stick may grow until the axe reaches past the right screen edge: the world x of 1.3
 		// screen widths, scaled by the stick's current ratio of scale to rendered height. With
 		// localScale.y 1, height 0.5 and that point at x 8, the cap is 16.
-		maxStickScale = (stick.transform.localScale.y * Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * 1.3f, 0, 0)).x) / handleSizeY;
+		maxStickScale = (stick.transform.localScale.y * Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * 1.3f, 0, 0)).x) / stickSizeY;
 		
 		/* Body init */
 		bodyPosition = body.transform.localPosition;
