@@ -84,7 +84,7 @@ public class Enemy : MonoBehaviour {
 	private Vector3 initialPosition;
 
 	/// <summary>
-	/// The initial position x.
+	/// The wait position x.
 	/// </summary>
 	private float waitPositionX;
 
